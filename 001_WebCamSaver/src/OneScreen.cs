@@ -536,7 +536,7 @@ namespace WebCamSaver
         }
 
         /// <summary>
-        /// A weather cam with no stored ImageUrl has it resolved through WebCam.GetImageUrl. Any
+        /// A VB cam with no stored ImageUrl has it resolved through WebCam.GetImageUrl. Any
         /// other type throws, which CaptureThread treats as a bad cam.
         /// </summary>
         private string GetImageUrl(WebCam webCam)
@@ -544,7 +544,7 @@ namespace WebCamSaver
             string imageUrl = null;
             switch (webCam.Type)
             {
-                case WebCam.WebCamType.WebCamTypeWeather:
+                case WebCam.WebCamType.WebCamTypeVB:
                     {
                         if (String.IsNullOrEmpty(webCam.ImageUrl))
                         {

@@ -15,7 +15,7 @@ namespace WebCamSaver
 	/// <summary>
 	/// Summary description for Settings.
 	/// </summary>
-	public class Settings : System.Windows.Forms.Form
+	public class NewSettings : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
@@ -47,7 +47,7 @@ namespace WebCamSaver
 
 		private NewUserSettings userSettings;
 
-		public Settings()
+		public NewSettings()
 		{
 			//
 			// Required for Windows Form Designer support
@@ -75,7 +75,7 @@ namespace WebCamSaver
 			this.lvwCams.Columns.Add("URL", 250, HorizontalAlignment.Left);
 			
 			// user settings
-			userSettings = NewUserSettings.LoadSettings();
+			userSettings = NewUserSettings.Settings;
 			
 			// hide register button if already registered
 			if (userSettings.IsUserRegistered()) {
@@ -837,7 +837,7 @@ namespace WebCamSaver
 
         private void btnRegister_Click(object sender, System.EventArgs e)
         {
-            Register curFrm = new Register(ref this.userSettings);
+            TrialExpiredDialog curFrm = new TrialExpiredDialog();
             if (DialogResult.OK == curFrm.ShowDialog(this))
             {
                 // The button is hidden only if registration actually succeeded, not just because

@@ -22,6 +22,7 @@ namespace WebCamSaver
 		
 		private bool displayDescription;
 		private bool displayAlternative;
+		private bool autoUpdate;
         private bool quadMode;
 		private string alternativePath;
 		private int changeCamInterval;
@@ -142,6 +143,7 @@ namespace WebCamSaver
         {
             this.DisplayDescription = true;
             this.DisplayAlternative = false;
+            this.AutoUpdate = true;
             this.QuadMode = true;
             this.AlternativePath = "";
             this.ChangeCamInterval = 3;
@@ -345,6 +347,18 @@ namespace WebCamSaver
 			set
 			{
 				displayAlternative = value;
+			}
+		}
+
+		public bool AutoUpdate
+		{
+			get
+			{
+				return autoUpdate;
+			}
+			set
+			{
+				autoUpdate = value;
 			}
 		}
 
@@ -557,7 +571,7 @@ namespace WebCamSaver
         /// when no file exists, and returns null only if loading threw. In that case a full
         /// instance is built, which loads the bundled cams and writes the file.
         /// </summary>
-        private static NewUserSettings LoadSettings()
+        public static NewUserSettings LoadSettings()
         {
             NewUserSettings newSettings = LoadNewNewSettings();
             if (newSettings == null)
@@ -751,6 +765,10 @@ namespace WebCamSaver
                 writer.WriteAttributeString("setting", DisplayAlternative.ToString());
                 writer.WriteEndElement();
             
+                writer.WriteStartElement("autoUpdate");
+                writer.WriteAttributeString("setting", AutoUpdate.ToString());
+                writer.WriteEndElement();
+            
                 writer.WriteStartElement("quadMode");
                 writer.WriteAttributeString("setting", QuadMode.ToString());
                 writer.WriteEndElement();
@@ -884,6 +902,50 @@ namespace WebCamSaver
         public void UpdateCamListFromXML(Stream xmlStream)
         {
             UpdateSettingsFromXML(xmlStream);
+        }
+
+        public void UpdateCamListFromXML(string xml)
+        {
+            UpdateSettingsFromXML(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+        }
+
+        /// <summary>
+        /// Asks the registration key check about the stored email and key.
+        /// </summary>
+        public bool IsUserRegistered()
+        {
+            return RegistrationKeyCheck.IsValid(userEmail, userKey);
+        }
+
+        /// <summary>
+        /// Keeps and saves the email and key only when the key check accepts them.
+        /// </summary>
+        public bool RegisterUser(string email, int key)
+        {
+            if (!RegistrationKeyCheck.IsValid(email, key))
+            {
+                return false;
+            }
+            UserEmail = email;
+            UserKey = key;
+            SaveUserSettings();
+            return true;
+        }
+
+        /// <summary>
+        /// The trial lasts 7 whole days from InstallDate; day 8 is past it.
+        /// </summary>
+        public bool IsTrialExpired()
+        {
+            return !IsUserRegistered() && (DateTime.Now - InstallDate).Days > 7;
+        }
+
+        /// <summary>
+        /// A new connection to the key purchase service; the caller disposes it.
+        /// </summary>
+        public static WebCamBrowser.net.renterix.RenterixWebService GetCWS()
+        {
+            return new WebCamBrowser.net.renterix.RenterixWebService();
         }
 
 		/// <summary>
@@ -1184,6 +1246,15 @@ namespace WebCamSaver
                                     string booleanSetting = reader.GetAttribute("setting");
                                     if ("True" == booleanSetting) DisplayAlternative = true;
                                     else DisplayAlternative = false;
+                                }
+                                catch { }
+                                break;
+                            case "autoUpdate":
+                                try
+                                {
+                                    string booleanSetting = reader.GetAttribute("setting");
+                                    if ("True" == booleanSetting) AutoUpdate = true;
+                                    else AutoUpdate = false;
                                 }
                                 catch { }
                                 break;

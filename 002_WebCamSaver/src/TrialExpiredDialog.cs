@@ -138,7 +138,7 @@ namespace WebCamSaver
             {
                 List<ComboBoxItemState> items = new List<ComboBoxItemState>();
 
-                string stateXml = WebCamBrowser.Properties.Resources.StateList;
+                string stateXml = WebCamSaver.Properties.Resources.StateList;
                 using (StringReader stateReader = new StringReader(stateXml))
                 using (XmlTextReader xmlReader = new XmlTextReader(stateReader))
                 {
@@ -200,7 +200,7 @@ namespace WebCamSaver
             {
                 List<ComboBoxItemCountry> items = new List<ComboBoxItemCountry>();
 
-                string countryListXml = WebCamBrowser.Properties.Resources.CountryList;
+                string countryListXml = WebCamSaver.Properties.Resources.CountryList;
                 using (StringReader countryListReader = new StringReader(countryListXml))
                 using (XmlTextReader xmlReader = new XmlTextReader(countryListReader))
                 {
@@ -601,7 +601,7 @@ namespace WebCamSaver
             comboBoxState.SelectedIndex = 0;
             comboBoxCountry.Items.AddRange(ComboBoxItemCountry.GetItems());
 
-            pictureBox1.Image = WebCamBrowser.Properties.Resources.wcs_4;
+            pictureBox1.Image = WebCamSaver.Properties.Resources.wcs_4;
 
             // Fetched after the combos are filled. Until it completes, _price is 0 and the
             // purchase label shows the loading text.

@@ -260,6 +260,11 @@ namespace WebCamSaver
         {
         }
 
+        public WebCam(string description, string url, WebCamType type)
+            : this(description, url, type, 99.0F, 120, string.Empty, DateTime.Now, true, -1, string.Empty)
+        {
+        }
+
         public WebCam(string description, string url, WebCamType type, float tzOffset, int updateSecs, string imageUrl,
             DateTime added, bool enabled, int directoryId, string country)
         {
