@@ -34,13 +34,14 @@ namespace WebCamSaver {
         }
 
         private void buttonOK_Click(object sender, EventArgs e) {
+            string url = textBoxUrl.Text.Trim();
             WebCam.WebCamType type = comboBoxType.SelectedIndex == 1 ? WebCam.WebCamType.WebCamTypeStatic : WebCam.WebCamType.WebCamTypeVB;
             // A picture address found on the old page does not belong to a new page.
-            if (cam.Url != textBoxUrl.Text.Trim() || cam.Type != type) {
+            if (cam.Url != url || cam.Type != type) {
                 cam.ImageUrl = string.Empty;
             }
             cam.Description = textBoxDescription.Text.Trim();
-            cam.Url = textBoxUrl.Text.Trim();
+            cam.Url = url;
             cam.Type = type;
             cam.TzOffset = ((TZItem)comboBoxTimeZone.SelectedItem).offset;
 
