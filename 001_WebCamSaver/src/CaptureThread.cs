@@ -107,6 +107,8 @@ namespace WebCamSaver{
 			
 			webCams = new WebCam[1];
 			imgUrls = new string[1];
+			imgDesc = new string[1];
+			rcs = new RandomCheckStack(1);
 	
 			quitFlag = false;
 			imgAvailable = false;
@@ -179,7 +181,9 @@ namespace WebCamSaver{
 		/// </summary>
 		public void FreeImage(){
 			imgAvailable = false;
-			img.Dispose();
+			if(null != img){
+				img.Dispose();
+			}
 			imageStream.Close();
 			theResponse.Close();
 		}
@@ -235,7 +239,8 @@ namespace WebCamSaver{
 
 					// Sleeping happens only when a handler is attached and an image arrived, so
 					// with no subscriber or a failing camera the loop retries without pausing.
-					if(c != null){
+					NewImageHandler handler = c;
+					if(handler != null){
 						if(imgAvailable){
 							// yep, it *is* new
 							if(false == skipNewImage){
@@ -243,7 +248,7 @@ namespace WebCamSaver{
 								// The handler runs on the UI thread through Invoke and blocks
 								// until it returns, which lets it read Img before FreeImage
 								// disposes it below.
-								theSS.Invoke(c);
+								theSS.Invoke(handler);
 							}
 
 							// Check to see if we should sleep
@@ -271,9 +276,9 @@ namespace WebCamSaver{
 						}
 					}
 
-					// FreeImage runs only when a fetch was attempted; if that fetch failed, img or
-					// theResponse may be null or left over from an earlier fetch, and the
-					// exception lands in the catch below.
+					// FreeImage runs only when a fetch was attempted; if that fetch failed, img may
+					// be null and theResponse null or left over from an earlier fetch; a null
+					// theResponse lands in the catch below.
 					lock(this){
 						// releasing the image isn't 100% necessary in
 						// static image mode, but it doesn't hurt
@@ -425,13 +430,13 @@ namespace WebCamSaver{
 				// succeeded once, or exhausted the camlist.
 				bool newCamSuccess;
 
-				// loopGuard caps the attempts at ten; after that the last cam picked is kept even
-				// if its image URL did not parse, and the method still reports success.
+				// loopGuard caps the attempts at ten; after that no cam could be parsed, and the
+				// method reports failure.
 				do {
 					loopGuard ++;
 					if(10 < loopGuard){
 												
-						break;
+						return false;
 					}
 					
 					// Build list of candidate cameras
@@ -467,7 +472,9 @@ namespace WebCamSaver{
 			} else {
 				// special case: only one cam, no need for all this loopy stuff
 				webCams[camIndex] = (WebCam)userSettings.CamList[camNo];
-				ParseImageUrl(camIndex);
+				if(false == ParseImageUrl(camIndex)){
+					return false;
+				}
 			}
 
 			// push cam to stack to track repeats
@@ -524,10 +531,13 @@ namespace WebCamSaver{
 					Stream theStream = thePage.GetResponseStream();
 					StreamReader rdr = new StreamReader(theStream);
 					
-					string bigString = rdr.ReadToEnd();
-					
-					rdr.Close();
-					thePage.Close();
+					string bigString;
+					try{
+						bigString = rdr.ReadToEnd();
+					} finally {
+						rdr.Close();
+						thePage.Close();
+					}
 
 					int searchMax;		// maximum search point
 					int start = -1;		// start of the "Url" parameter
@@ -569,8 +579,8 @@ namespace WebCamSaver{
 					// http element of the url
 					if(result){
 						// The URL ends at the first quote, angle bracket or whitespace after
-						// "http"; because the lowercased copy is searched, the built URL is all
-						// lower case.
+						// "http"; the lowercased copy is searched, and the URL is taken from the
+						// page as written.
 						char[] delims = {'\"', '>', ' ', '\t', '\r', '\n'};
 
 						httpend = tempstring.IndexOfAny(delims, httpstart);
@@ -584,7 +594,7 @@ namespace WebCamSaver{
 					// so we bail out.
 					if(result){
 						string stringTemp;
-						stringTemp = tempstring.Substring(httpstart, httpend - httpstart);
+						stringTemp = bigString.Substring(httpstart, httpend - httpstart);
 						
 						// Avoids a doubled slash whether or not the page's base URL ends in one.
 						if('/' == stringTemp[stringTemp.Length-1]){

@@ -380,10 +380,17 @@ namespace WebCamSaver
                         }
 
                         // The whole image is fetched again on every pass. Network and decode
-                        // failures both land in the catch below.
+                        // failures both land in the catch below. The frame is copied off its
+                        // stream, and the previous frame is released once the new one is in.
+                        Image previousImage = imageToDraw;
                         using (MemoryStream ms = new MemoryStream(wc.DownloadData(imageUrl)))
+                        using (Image downloadedImage = Image.FromStream(ms))
                         {
-                            imageToDraw = Image.FromStream(ms);
+                            imageToDraw = new Bitmap(downloadedImage);
+                        }
+                        if (previousImage != null)
+                        {
+                            previousImage.Dispose();
                         }
                         d = string.Empty;
                         if (NewUserSettings.Settings.DisplayDescription)
@@ -430,8 +437,8 @@ namespace WebCamSaver
                                 if (d.Length > 0)
                                 {
                                     using (GraphicsPath gp = new GraphicsPath())
+                                    using (StringFormat stringFormat = new StringFormat())
                                     {
-                                        StringFormat stringFormat = new StringFormat();
                                         stringFormat.Alignment = System.Drawing.StringAlignment.Near;
                                         stringFormat.LineAlignment = System.Drawing.StringAlignment.Far;
                                         gp.AddString(d,

@@ -67,6 +67,7 @@ namespace WebCamSaver
                 // The size is read once; later resizes of the host window are not followed.
                 GetClientRect(_hWnd, ref rc);
                 using (Graphics g = Graphics.FromHwnd(_hWnd))
+                using (Image picture = Properties.Resources.wcs_4)
                 {
                     while (IsWindowVisible(_hWnd))
                     {
@@ -74,8 +75,8 @@ namespace WebCamSaver
                         {
                             // Redrawing about three times a second puts the picture back after the
                             // host window repaints. A failure in one pass is ignored and the next
-                            // pass tries again.
-                            g.DrawImage(Properties.Resources.wcs_4, rc.left, rc.top, rc.right - rc.left, rc.bottom - rc.top);
+                            // pass tries again. The picture is read from the resources once.
+                            g.DrawImage(picture, rc.left, rc.top, rc.right - rc.left, rc.bottom - rc.top);
                             Thread.Sleep(333);
                         }
                         catch { }

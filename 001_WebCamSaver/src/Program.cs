@@ -117,16 +117,23 @@ namespace WebCamSaver
                                     }
                                     settings.UpdateDate = DateTime.UtcNow.AddDays(7);
                                     string url = null;
-                                    using (WebClient wc = new WebClient())
+                                    try
                                     {
-                                        // The minor part is padded to two digits, matching the
-                                        // version calculation above. For example, 3 and 5 give
-                                        // "3.05".
-                                        url = wc.DownloadString(String.Format(CultureInfo.InvariantCulture,
-                                                                              "https://webcamsaver.example/Home/UpdateCheck?product=webcamsaver&version={0}.{1:00}&instance={2}",
-                                                                              fvi.FileMajorPart,
-                                                                              fvi.FileMinorPart,
-                                                                              settings.InstanceId.ToString("N")));
+                                        using (WebClient wc = new WebClient())
+                                        {
+                                            // The minor part is padded to two digits, matching the
+                                            // version calculation above. For example, 3 and 5 give
+                                            // "3.05".
+                                            url = wc.DownloadString(String.Format(CultureInfo.InvariantCulture,
+                                                                                  "https://webcamsaver.example/Home/UpdateCheck?product=webcamsaver&version={0}.{1:00}&instance={2}",
+                                                                                  fvi.FileMajorPart,
+                                                                                  fvi.FileMinorPart,
+                                                                                  settings.InstanceId.ToString("N")));
+                                        }
+                                    }
+                                    catch (WebException)
+                                    {
+                                        // no answer from the update server: check again next week
                                     }
                                     // Any non-empty reply is treated as the address to download
                                     // from.

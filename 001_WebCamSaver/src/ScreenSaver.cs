@@ -79,10 +79,12 @@ namespace WebCamSaver
          catch (Exception ex)
          {
             this.Close();
+            return;
          }
          if (userSettings.CamList.Count == 0)
          {
             this.Close();
+            return;
          }
 
          smallFont = new Font(userSettings.TextFont.Name, userSettings.TextFont.SizeInPoints/2, userSettings.TextFont.Style, GraphicsUnit.Point, userSettings.TextFont.GdiCharSet, userSettings.TextFont.GdiVerticalFont);
@@ -661,6 +663,7 @@ namespace WebCamSaver
             {
                g.DrawImage(capThread.Img, new Rectangle (0, 0, imageBuffer.Width, imageBuffer.Height));
             }
+            g.Dispose();
          }
 
          this.Invalidate();
@@ -741,8 +744,11 @@ namespace WebCamSaver
 
       private void timer3_Tick(object sender, System.EventArgs e)
       {
-         // quit the cap thread every hour.
+         // quit the cap thread every hour, and start a new one.
          capThread.QuitThread();
+         capThread = new CaptureThread(ref userSettings, (int)(userSettings.RefreshScreenInterval * 1000), this);
+         capThread.OnImageChange += new CaptureThread.NewImageHandler(HandleNewImage);
+         timer1.Enabled = true;
       }
 
       private void DoOnOtherScreenQuit()

@@ -86,6 +86,7 @@ namespace WebCamSaver
 			chkUpdate.Checked = userSettings.AutoUpdate;
 			chkDescription.Checked = userSettings.DisplayDescription;
 			chkAlternative.Checked = userSettings.DisplayAlternative;
+			chkQuad.Checked = userSettings.QuadMode;
 			// Setting Checked to false on an unchecked box raises no CheckedChanged, so the combo
 			// must be disabled explicitly here.
 			if (!userSettings.DisplayAlternative) {
@@ -442,11 +443,13 @@ namespace WebCamSaver
 
 		/// <summary>
 		/// Quad mode needs at least four cams. Below that it is forced off and locked. At four or
-		/// more the saved choice comes back.
+		/// more the saved choice comes back when the box was locked; an unsaved choice stays.
 		/// </summary>
 		private void UpdateQuadMode() {
             if (this.lvwCams.Items.Count >= 4) {
-                this.chkQuad.Checked = this.userSettings.QuadMode;
+                if (!this.chkQuad.Enabled) {
+                    this.chkQuad.Checked = this.userSettings.QuadMode;
+                }
                 this.chkQuad.Enabled = true;
             } else {
                 this.chkQuad.Checked = false;
@@ -625,6 +628,7 @@ namespace WebCamSaver
 
 				this.UpdateQuadMode();
 			}
+			csDialog.Dispose();
 		}
 
 		private void btnEdit_Click(object sender, System.EventArgs e)
@@ -654,6 +658,7 @@ namespace WebCamSaver
 					//put it in the list view
 					lvwCams.Items.Add(newLVI);
 				}
+				csDialog.Dispose();
 			}
 		}
 
@@ -847,6 +852,7 @@ namespace WebCamSaver
                     this.btnRegister.Visible = false;
                 }
             }
+            curFrm.Dispose();
         }
 
         private void DoFontColorState()

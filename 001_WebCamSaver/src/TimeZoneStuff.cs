@@ -53,8 +53,9 @@ namespace WebCamSaver {
             // Get current date/time at webcam
             target = target.AddHours(tzoffset);
 
-            // If go through the transistion into daylight saving time, add the delta
-            if (target > dl.Start && target < dl.End) {
+            // If go through the transistion into daylight saving time, add the delta. South of
+            // the equator the window spans the new year, so Start comes after End.
+            if ((dl.Start <= dl.End) ? (target > dl.Start && target < dl.End) : (target > dl.Start || target < dl.End)) {
                 target = target + dl.Delta;
             }
             return target;

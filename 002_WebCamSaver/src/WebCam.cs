@@ -95,9 +95,8 @@ namespace WebCamSaver
                     // whitespace, whichever comes first after "http".
                     char[] urlEnd = "\"> \t\r\n".ToCharArray();
                     string lowerContent = content.ToLower();
-                    // Matching runs on the lower-cased page, so the image address built from it is
-                    // lower-cased as well; a camera host or path that is case-sensitive would get
-                    // the wrong address.
+                    // Matching runs on the lower-cased page; the image address is taken from the
+                    // page as written, so a case-sensitive path keeps its case.
                     liveAppletIndex = lowerContent.IndexOf("liveapplet.class");
                     if (-1 == liveAppletIndex)
                     {
@@ -134,7 +133,7 @@ namespace WebCamSaver
                     if (found)
                     {
                         // Somewhere in the middle - extract URL
-                        string url = lowerContent.Substring(urlStartIndex, urlEndIndex - urlStartIndex);
+                        string url = content.Substring(urlStartIndex, urlEndIndex - urlStartIndex);
 
                         // Depending on whether the url ends in a / we have to add a / or not
                         if ('/' == url[url.Length - 1])

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Reflection;
 using System.Text;
 using Xunit;
@@ -22,6 +23,26 @@ namespace WebCamSaver.Tests
             Assert.False(TimeZoneStuff.IsTzInRange(noon, At(16), At(20)));
             Assert.True(TimeZoneStuff.IsTzInRange(noon, At(22), At(15)));
             Assert.False(TimeZoneStuff.IsTzInRange(noon, At(22), At(6)));
+        }
+
+        [Fact]
+        public void TheCamClockCountsDaylightSavingTimeSouthOfTheEquator()
+        {
+            // Sydney's daylight saving time runs from October into April; offset 10 is its
+            // standard time, so the cam's clock reads this machine's clock all year.
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Australia/Sydney");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                DateTime now = DateTime.Now;
+                Assert.True(TimeZoneStuff.IsTzInRange(10, now.AddMinutes(-20), now.AddMinutes(20)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]
@@ -55,13 +76,32 @@ namespace WebCamSaver.Tests
             using (var server = new LocalServer())
             {
                 server.Add("/live.html", "text/html", Encoding.ASCII.GetBytes(
-                    "<html><APPLET CODE=\"LiveApplet.class\"><PARAM NAME=URL VALUE=\"HTTP://Cam.Example:8080\"></APPLET></html>"));
+                    "<html><APPLET CODE=\"LiveApplet.class\"><PARAM NAME=URL VALUE=\"HTTP://Cam.Example:8080/Lobby\"></APPLET></html>"));
                 server.Add("/plain.html", "text/html", Encoding.ASCII.GetBytes("<html><img src=\"http://cam.example/a.jpg\"></html>"));
 
-                Assert.Equal("http://cam.example:8080/-wvhttp-01-/GetOneShot",
+                Assert.Equal("HTTP://Cam.Example:8080/Lobby/-wvhttp-01-/GetOneShot",
                     WebCam.GetImageUrl(server.Url("/live.html"), null, WebCam.WebCamType.WebCamTypeVB, false));
                 Assert.Throws<InvalidOperationException>(() =>
                     WebCam.GetImageUrl(server.Url("/plain.html"), null, WebCam.WebCamType.WebCamTypeVB, false));
+            }
+        }
+
+        [Fact]
+        public void ACamLookupGetsThePictureNamedOnTheCamPage()
+        {
+            using (new TestHome())
+            using (var server = new LocalServer())
+            {
+                server.Add("/live.html", "text/html", Encoding.ASCII.GetBytes(
+                    "<applet code=\"LiveApplet.class\"><param name=url value=\"" + server.Url("/Lobby") + "\"></applet>"));
+                server.Add("/Lobby/-wvhttp-01-/GetOneShot", "image/png", LocalServer.Picture(Color.Red));
+                NewUserSettings settings = NewUserSettings.Settings;
+                var lookup = new CaptureThread(ref settings);
+                lookup.ParseAndGetImage(server.Url("/live.html"), WebCam.WebCamType.WebCamTypeVB);
+                Assert.True(lookup.ImgAvailable);
+                Assert.Equal("Cam Lookup", lookup.GetQuadDescription(0));
+                Assert.Equal(Color.Red.ToArgb(), ((Bitmap)lookup.Img).GetPixel(1, 1).ToArgb());
+                lookup.FreeImage();
             }
         }
     }

@@ -76,6 +76,39 @@ namespace WebCamSaver.Tests
             }
         }
 
+        [Fact]
+        public void TheOlderSaverStartsItsCaptureAgainEveryHour()
+        {
+            using (new TestHome())
+            using (var server = new LocalServer())
+            {
+                server.Add("/cam.png", "image/png", LocalServer.Picture(Color.Red));
+                var settings = NewUserSettings.Settings;
+                settings.CamList.Clear();
+                settings.CamList.Add(new WebCam("Cam", server.Url("/cam.png"), WebCam.WebCamType.WebCamTypeStatic));
+                settings.QuadMode = false;
+                settings.SaveUserSettings();
+
+                var saver = new ScreenSaver(0);
+                try
+                {
+                    saver.Show();
+                    var buffer = Field<Bitmap>(saver, "imageBuffer");
+                    Func<Color, bool> shows = color => buffer.GetPixel(buffer.Width / 2, buffer.Height / 2).ToArgb() == color.ToArgb();
+                    Ui.WaitFor(() => shows(Color.Red));
+                    // A static cam is fetched again only after two minutes, unless capture starts anew.
+                    server.Add("/cam.png", "image/png", LocalServer.Picture(Color.Blue));
+                    typeof(ScreenSaver).GetMethod("timer3_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(saver, new object[] { null, EventArgs.Empty });
+                    Ui.WaitFor(() => shows(Color.Blue));
+                }
+                finally
+                {
+                    typeof(ScreenSaver).GetMethod("KillScreenSaver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(saver, null);
+                    saver.Dispose();
+                }
+            }
+        }
+
         private static bool HasColor(Bitmap bitmap, Rectangle area, Color color)
         {
             for (int y = area.Top; y < area.Bottom; y += 2)
