@@ -76,10 +76,10 @@ namespace WebCamSaver.Tests
             using (var server = new LocalServer())
             {
                 server.Add("/live.html", "text/html", Encoding.ASCII.GetBytes(
-                    "<html><APPLET CODE=\"LiveApplet.class\"><PARAM NAME=URL VALUE=\"HTTP://Cam.Example:8080/Lobby\"></APPLET></html>"));
+                    "<html><APPLET CODE=\"LiveApplet.class\"><PARAM NAME=URL VALUE=\"HTTP://Cam.Example:8080\"></APPLET></html>"));
                 server.Add("/plain.html", "text/html", Encoding.ASCII.GetBytes("<html><img src=\"http://cam.example/a.jpg\"></html>"));
 
-                Assert.Equal("HTTP://Cam.Example:8080/Lobby/-wvhttp-01-/GetOneShot",
+                Assert.Equal("HTTP://Cam.Example:8080/-wvhttp-01-/GetOneShot",
                     WebCam.GetImageUrl(server.Url("/live.html"), null, WebCam.WebCamType.WebCamTypeVB, false));
                 Assert.Throws<InvalidOperationException>(() =>
                     WebCam.GetImageUrl(server.Url("/plain.html"), null, WebCam.WebCamType.WebCamTypeVB, false));
@@ -93,8 +93,8 @@ namespace WebCamSaver.Tests
             using (var server = new LocalServer())
             {
                 server.Add("/live.html", "text/html", Encoding.ASCII.GetBytes(
-                    "<applet code=\"LiveApplet.class\"><param name=url value=\"" + server.Url("/Lobby") + "\"></applet>"));
-                server.Add("/Lobby/-wvhttp-01-/GetOneShot", "image/png", LocalServer.Picture(Color.Red));
+                    "<applet code=\"LiveApplet.class\"><param name=url value=\"" + server.Url("/lobby") + "\"></applet>"));
+                server.Add("/lobby/-wvhttp-01-/GetOneShot", "image/png", LocalServer.Picture(Color.Red));
                 NewUserSettings settings = NewUserSettings.Settings;
                 var lookup = new CaptureThread(ref settings);
                 lookup.ParseAndGetImage(server.Url("/live.html"), WebCam.WebCamType.WebCamTypeVB);
