@@ -16,17 +16,17 @@ namespace WebCamSaver{
 	/// </summary>
 	public class CaptureThread {
 		public delegate void NewImageHandler();
-		private NewImageHandler c;
+		private NewImageHandler onImageChange;
 		public event NewImageHandler OnImageChange {
 			// Synchronized accessors lock the instance, the same monitor ThreadEntry locks, so
 			// subscribing waits out any capture in progress.
 			[MethodImplAttribute(MethodImplOptions.Synchronized)]
 			add {
-				c+=value;
+				onImageChange+=value;
 			}
 			[MethodImplAttribute(MethodImplOptions.Synchronized)]
 			remove {
-				c-=value;
+				onImageChange-=value;
 			}
 		}
 
@@ -47,12 +47,12 @@ namespace WebCamSaver{
 		private Stream imageStream;
 		private RandomCheckStack rcs;
 		private HttpWebResponse theResponse;
-		private ScreenSaver theSS;
+		private ScreenSaver screenSaver;
 		private string[] imgDesc;
 		private DateTime[] lastCaps;
 	
 		public CaptureThread(ref NewUserSettings userSettings, int refreshInterval, ScreenSaver ss){
-			theSS = ss;
+			screenSaver = ss;
 
 			// The recent-use stack holds one fewer entry than the camera count, so at least one
 			// camera is never blocked; with a single camera it keeps capacity 1.
@@ -239,7 +239,7 @@ namespace WebCamSaver{
 
 					// Sleeping happens only when a handler is attached and an image arrived, so
 					// with no subscriber or a failing camera the loop retries without pausing.
-					NewImageHandler handler = c;
+					NewImageHandler handler = onImageChange;
 					if(handler != null){
 						if(imgAvailable){
 							// yep, it *is* new
@@ -248,7 +248,7 @@ namespace WebCamSaver{
 								// The handler runs on the UI thread through Invoke and blocks
 								// until it returns, which lets it read Img before FreeImage
 								// disposes it below.
-								theSS.Invoke(handler);
+								screenSaver.Invoke(handler);
 							}
 
 							// Check to see if we should sleep
@@ -531,9 +531,9 @@ namespace WebCamSaver{
 					Stream theStream = thePage.GetResponseStream();
 					StreamReader rdr = new StreamReader(theStream);
 					
-					string bigString;
+					string pageText;
 					try{
-						bigString = rdr.ReadToEnd();
+						pageText = rdr.ReadToEnd();
 					} finally {
 						rdr.Close();
 						thePage.Close();
@@ -546,10 +546,10 @@ namespace WebCamSaver{
 
 					// Search for liveapplet.class (case insensitive)
 					// to see if we're at the right place
-					string tempstring = bigString.ToLower();
+					string lowerPageText = pageText.ToLower();
 					// The first position of this marker is where the search for the url parameter
 					// starts, so an earlier url attribute is not matched.
-					searchMax = tempstring.IndexOf("liveapplet.class");
+					searchMax = lowerPageText.IndexOf("liveapplet.class");
 					
 					if(-1 == searchMax){
 						// Uh-oh
@@ -559,7 +559,7 @@ namespace WebCamSaver{
 					// Get the index of the Url parameter starting
 					// at the end of the liveapplet.class string
 					if(result){
-						start = tempstring.IndexOf("url",searchMax);
+						start = lowerPageText.IndexOf("url",searchMax);
 						if(-1 == start){
 							// Uh-oh
 							result = false;
@@ -568,7 +568,7 @@ namespace WebCamSaver{
 
 					// Find the start of the URL string starting at the Url param
 					if(result){
-						httpstart = tempstring.IndexOf("http", start);
+						httpstart = lowerPageText.IndexOf("http", start);
 
 						if(-1 == httpstart){
 							result = false;
@@ -583,7 +583,7 @@ namespace WebCamSaver{
 						// page as written.
 						char[] delims = {'\"', '>', ' ', '\t', '\r', '\n'};
 
-						httpend = tempstring.IndexOfAny(delims, httpstart);
+						httpend = lowerPageText.IndexOfAny(delims, httpstart);
 						if(-1 == httpend){
 							result = false;
 						}
@@ -593,14 +593,13 @@ namespace WebCamSaver{
 					// URL.  If this fails, then it really isn't a worldviewer site,
 					// so we bail out.
 					if(result){
-						string stringTemp;
-						stringTemp = bigString.Substring(httpstart, httpend - httpstart);
+						string baseUrl = pageText.Substring(httpstart, httpend - httpstart);
 						
 						// Avoids a doubled slash whether or not the page's base URL ends in one.
-						if('/' == stringTemp[stringTemp.Length-1]){
-							imgUrls[camIndex] = stringTemp + "-wvhttp-01-/GetOneShot";
+						if('/' == baseUrl[baseUrl.Length-1]){
+							imgUrls[camIndex] = baseUrl + "-wvhttp-01-/GetOneShot";
 						} else {
-							imgUrls[camIndex] = stringTemp + "/-wvhttp-01-/GetOneShot";
+							imgUrls[camIndex] = baseUrl + "/-wvhttp-01-/GetOneShot";
 						}
 						
 						// A test request proves the built snapshot URL answers before the camera
