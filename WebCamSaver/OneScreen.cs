@@ -359,7 +359,7 @@ namespace WebCamSaver
                 string imageUrl = null;
                 Image imageToDraw = null;
                 DateTime nextRefreshWebCam = DateTime.Now;
-                string d = string.Empty;
+                string caption = string.Empty;
                 while (DateTime.Now <= captureInfo.CaptureUntil)
                 {
                     DateTime calcCaptureInterval = DateTime.Now;
@@ -392,18 +392,18 @@ namespace WebCamSaver
                         {
                             previousImage.Dispose();
                         }
-                        d = string.Empty;
+                        caption = string.Empty;
                         if (NewUserSettings.Settings.DisplayDescription)
                         {
-                            d = captureInfo.CurrentCam.Description;
-                            if (d.Length > 0)
+                            caption = captureInfo.CurrentCam.Description;
+                            if (caption.Length > 0)
                             {
                                 if (NewUserSettings.Settings.DisplayTimeZone)
                                 {
                                     // Offsets of 14 and above get no zone text.
                                     if (captureInfo.CurrentCam.TzOffset < 14)
                                     {
-                                        d = d + " - " + TimeZoneStuff.GetTzString(captureInfo.CurrentCam.TzOffset);
+                                        caption = caption + " - " + TimeZoneStuff.GetTzString(captureInfo.CurrentCam.TzOffset);
                                     }
                                 }
                             }
@@ -411,8 +411,8 @@ namespace WebCamSaver
                     }
                     catch
                     {
-                        // The failed cam is never picked again. Because imageToDraw and d are not
-                        // reset here, the previous frame and caption are drawn once more.
+                        // The failed cam is never picked again. Because imageToDraw and caption are
+                        // not reset here, the previous frame and caption are drawn once more.
                         lock (_webCamUpdateLock)
                         {
                             _badWebCams.Add(captureInfo.CurrentCam);
@@ -434,14 +434,14 @@ namespace WebCamSaver
                                 gfx.DrawImage(imageToDraw, captureInfo.TargetRectangle);
                                 // The black 1 px frame separates neighbouring tiles.
                                 gfx.DrawRectangle(Pens.Black, captureInfo.TargetRectangle);
-                                if (d.Length > 0)
+                                if (caption.Length > 0)
                                 {
                                     using (GraphicsPath gp = new GraphicsPath())
                                     using (StringFormat stringFormat = new StringFormat())
                                     {
                                         stringFormat.Alignment = System.Drawing.StringAlignment.Near;
                                         stringFormat.LineAlignment = System.Drawing.StringAlignment.Far;
-                                        gp.AddString(d,
+                                        gp.AddString(caption,
                                                      NewUserSettings.Settings.TextFont.FontFamily,
                                                      (int)NewUserSettings.Settings.TextFont.Style,
                                                      font.Size,
@@ -465,7 +465,7 @@ namespace WebCamSaver
                         TimeSpan interval = DateTime.Now - calcCaptureInterval;
                         if (interval.TotalSeconds < captureInfo.CaptureIntervalSecs)
                         {
-                            Thread.Sleep(((int)((captureInfo.CaptureIntervalSecs - interval.TotalSeconds) * 1000)));
+                            Thread.Sleep((int)((captureInfo.CaptureIntervalSecs - interval.TotalSeconds) * 1000));
                         }
                     }
                 }
@@ -507,12 +507,10 @@ namespace WebCamSaver
             {
                 if (NewUserSettings.Settings.CamList.Count > 0)
                 {
-                    webCam = NewUserSettings.Settings.CamList[0] as WebCam;
                     int rounds = NewUserSettings.Settings.CamList.Count;
                     bool ok = false;
                     do
                     {
-                        ok = true;
                         webCam = NewUserSettings.Settings.CamList[_rng.Next(NewUserSettings.Settings.CamList.Count)] as WebCam;
                         ok = webCam.Enabled;
                         if (ok)
