@@ -13,7 +13,7 @@ using System.Text;
 namespace WebCamSaver
 {
 	/// <summary>
-	/// Summary description for Settings.
+	/// Summary description for NewSettings.
 	/// </summary>
 	public class NewSettings : System.Windows.Forms.Form
 	{
@@ -538,17 +538,17 @@ namespace WebCamSaver
 				int index;
 
 				FileVersionInfo curInfo;
-				CboItem i;
+				CboItem item;
 
 				//try to populate each of the items
 				foreach(FileInfo cur in curFiles)
 				{
 					curInfo = FileVersionInfo.GetVersionInfo(cur.FullName);
-					i = new CboItem(cur.FullName, curInfo.FileDescription);
-					index = cboAlternative.Items.Add(i);
+					item = new CboItem(cur.FullName, curInfo.FileDescription);
+					index = cboAlternative.Items.Add(item);
 
 					//is this the alternative screensaver?	If yes, then set as the selected item
-					if (i.FullPath == userSettings.AlternativePath) {
+					if (item.FullPath == userSettings.AlternativePath) {
 						cboAlternative.SelectedIndex = index;
 					}
 				}
@@ -720,19 +720,19 @@ namespace WebCamSaver
 
         private void btnColor_Click(object sender, System.EventArgs e)
         {
-            ColorDialog d = new ColorDialog();
+            ColorDialog colorD = new ColorDialog();
 
             //set defaults
-            d.Color = this.userSettings.TextColor;
-            d.AllowFullOpen = true;
-            d.FullOpen = true;
-            d.AnyColor = true;
+            colorD.Color = this.userSettings.TextColor;
+            colorD.AllowFullOpen = true;
+            colorD.FullOpen = true;
+            colorD.AnyColor = true;
             // Dithered colors cannot be picked, so the caption color is always a solid one.
-            d.SolidColorOnly = true;
+            colorD.SolidColorOnly = true;
 
-            if (DialogResult.OK == d.ShowDialog(this))
+            if (DialogResult.OK == colorD.ShowDialog(this))
             {
-                this.userSettings.TextColor = d.Color;
+                this.userSettings.TextColor = colorD.Color;
             }
         }
 
