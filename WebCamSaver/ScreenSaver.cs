@@ -373,7 +373,7 @@ namespace WebCamSaver
 
       private static bool InternetUp()
       {
-         bool b = false;
+         bool internetUp = false;
          try
          {
             NewUserSettings userSettings = NewUserSettings.LoadSettings();
@@ -381,7 +381,7 @@ namespace WebCamSaver
             if (userSettings.CamList.Count >= 1)
             {
                int nNumToCheck = 5;
-               if (userSettings.CamList.Count < 5)
+               if (userSettings.CamList.Count < nNumToCheck)
                   nNumToCheck = userSettings.CamList.Count;
 
                // ok, now let's download a camera to see if it's up
@@ -398,22 +398,22 @@ namespace WebCamSaver
                      Stream data = cli.OpenRead(cam.Url);
                      data.Close();
                      // Webcam is up.
-                     b = true;
+                     internetUp = true;
                      break;
                   }
                   catch (Exception ex)
                   {
-                     b = false;
+                     internetUp = false;
                   }
                }
             }
          }
          catch (Exception ex)
          {
-            b = false;
+            internetUp = false;
          }
 
-         return (b);
+         return (internetUp);
       }
 
       private void ScreenSaver_Load(object sender, System.EventArgs e)
@@ -688,10 +688,8 @@ namespace WebCamSaver
             {
                if (userSettings.QuadquadMode)
                {
-                  Rectangle r = this.ClientRectangle;
-                  float w = r.Width / 4;
-                  r = this.ClientRectangle;
-                  float h = r.Height / 4;
+                  float w = this.ClientRectangle.Width / 4;
+                  float h = this.ClientRectangle.Height / 4;
 
                   e.Graphics.DrawString(capThread.GetQuadDescription(0), smallSmallFont, textBrush, 5, h - smallSmallFont.Height - 5);
                   e.Graphics.DrawString(capThread.GetQuadDescription(1), smallSmallFont, textBrush, w + 5, h - smallSmallFont.Height - 5);
