@@ -1058,7 +1058,7 @@ namespace WebCamSaver
                                         use = enabled;
                                     }
                                     if (use)
-                                        HandleUpdateElement(description, url, (int)camType, mode, tzoffset, updateSecs, imageUrl, added, enabled, directoryId, country);
+                                        HandleUpdateElement(description, url, camType, mode, tzoffset, updateSecs, imageUrl, added, enabled, directoryId, country);
                                 }
                                 catch { }
                                 break;
@@ -1292,12 +1292,12 @@ namespace WebCamSaver
                             case "webTimeout":
                                 try
                                 {
-                                    string to = reader.GetAttribute("setting");
-                                    int toInt = Convert.ToInt32(to, CultureInfo.InvariantCulture);
+                                    string timeout = reader.GetAttribute("setting");
+                                    int timeoutInt = Convert.ToInt32(timeout, CultureInfo.InvariantCulture);
 
-                                    if (toInt < 1) toInt = 1;
+                                    if (timeoutInt < 1) timeoutInt = 1;
 
-                                    WebTimeout = toInt;
+                                    WebTimeout = timeoutInt;
                                 }
                                 catch { }
                                 break;
@@ -1434,7 +1434,7 @@ namespace WebCamSaver
             }
         }
 
-        private void HandleUpdateElement(string description, string url, int type, string mode, string tzoffset,
+        private void HandleUpdateElement(string description, string url, WebCam.WebCamType type, string mode, string tzoffset,
                                                             string updateSecs, string imageUrl, DateTime added, bool enabled, int directoryId, string country)
         {
             // Any failure while merging one entry is swallowed. That entry is dropped and the rest
@@ -1443,8 +1443,8 @@ namespace WebCamSaver
             {
                 WebCamUrlComparer comparer = new WebCamUrlComparer();
 
-                WebCam wc = new WebCam();
-                wc.Url = url;
+                WebCam urlKey = new WebCam();
+                urlKey.Url = url;
 
                 float tzoffsetFloat = 99;
 
@@ -1468,7 +1468,7 @@ namespace WebCamSaver
                 // call. A match means an entry with an equal URL by WebCamUrlComparer, not the
                 // same object.
                 camList.Sort(comparer);
-                int index = camList.BinarySearch(wc, comparer);
+                int index = camList.BinarySearch(urlKey, comparer);
 
                 // The existing entry's Enabled flag wins over the incoming one, so a cam the user
                 // switched off stays off when a defaults or update file lists it again.
@@ -1489,7 +1489,7 @@ namespace WebCamSaver
                         // only reaches newly added cams.
                         WebCam destination = (WebCam)camList[index];
                         destination.Description = description;
-                        destination.Type = (WebCam.WebCamType)type;
+                        destination.Type = type;
                         destination.TzOffset = tzoffsetFloat;
                         destination.ImageUrl = imageUrl;
                         destination.Added = added;
@@ -1498,7 +1498,7 @@ namespace WebCamSaver
                         destination.Country = country;
                     }
                     else if (mode != "update")
-                        camList.Add(new WebCam(description, url, (WebCam.WebCamType)type, tzoffsetFloat, updateSecsInt, imageUrl, added, enabled, directoryId, country));
+                        camList.Add(new WebCam(description, url, type, tzoffsetFloat, updateSecsInt, imageUrl, added, enabled, directoryId, country));
                 }
                 else if ((mode == "remove") && (index >= 0))
                 {
