@@ -67,13 +67,13 @@ namespace WebCamSaver
                 {
                     // This fetch happens only for a VB camera with no image address yet; a stored
                     // image address is reused as it stands, with no network call.
-                    HttpWebRequest imageRequest = (HttpWebRequest)WebRequest.Create(webCamUrl);
-                    imageRequest.Timeout = NewUserSettings.Settings.WebTimeout;
+                    HttpWebRequest pageRequest = (HttpWebRequest)WebRequest.Create(webCamUrl);
+                    pageRequest.Timeout = NewUserSettings.Settings.WebTimeout;
                     // A timeout, a failed connection or an HTTP error status surfaces as an
                     // exception from GetResponse and passes to the caller; no fallback is tried.
-                    HttpWebResponse imageResponse = (HttpWebResponse)imageRequest.GetResponse();
+                    HttpWebResponse pageResponse = (HttpWebResponse)pageRequest.GetResponse();
                     string content = string.Empty;
-                    using (Stream stream = imageResponse.GetResponseStream())
+                    using (Stream stream = pageResponse.GetResponseStream())
                     {
                         using (StreamReader sr = new StreamReader(stream))
                         {
@@ -81,7 +81,7 @@ namespace WebCamSaver
                         } // using sr
                     } // using stream
 
-                    imageResponse.Close();
+                    pageResponse.Close();
 
                     // Determine URL from VB camera web page
                     // The page contains the LiveApplet.class followed by <PARAM NAME=URL VALUE="http://203.0.113.106/
@@ -346,9 +346,7 @@ namespace WebCamSaver
             WebCam webCamY = (WebCam)y;
             // CaseInsensitiveComparer sorts a null address before any non-null one, so cameras
             // with no page address come first.
-            System.Collections.CaseInsensitiveComparer caseInsensitiveComparer = new System.Collections.CaseInsensitiveComparer();
-            int comparison = caseInsensitiveComparer.Compare(webCamX.Url, webCamY.Url);
-            return comparison;
+            return new System.Collections.CaseInsensitiveComparer().Compare(webCamX.Url, webCamY.Url);
         }
 
         #endregion
