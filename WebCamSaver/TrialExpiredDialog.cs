@@ -522,11 +522,11 @@ namespace WebCamSaver
                 if (_closing)
                     return;
 
-                this.BeginInvoke(new TaxUpdateDelegagte(CompleteTaxUpdate), taxInfo);
+                this.BeginInvoke(new TaxUpdateDelegate(CompleteTaxUpdate), taxInfo);
             }
         }
 
-        private delegate void TaxUpdateDelegagte(TaxInfo taxInfo);
+        private delegate void TaxUpdateDelegate(TaxInfo taxInfo);
 
         /// <summary>
         /// Runs on the UI thread. A null argument or a stale sequence is ignored without changing
